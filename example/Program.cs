@@ -14,11 +14,26 @@ public static class Program
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("Scene: " + scene.name);
         Host.Start();
 
-        // Through the instructions' pages and back to the main menu.
+        // To the simulator through the instructions' Skip.
         Object.FindObjectOfType<main>().simulator();
         Host.Frames(2);
-        Host.Press(InstructionsScene.Next);
-        Host.Press(InstructionsScene.Back);
+        Host.Press(InstructionsScene.Skip);
+
+        LEDLight led = SimulatorScene.WorkingCircuit();
+        IntegratedCircuit chip = Object.FindObjectOfType<IntegratedCircuit>();
+        Console.WriteLine($"{chip.GetICName()} chip installed: {chip.Installed}, at {chip.transform.position}");
+        Console.WriteLine($"LED installed: {led.Installed}, negative leg connected: {led.negativeConnected}, positive leg connected: {led.positiveConnected}");
+        foreach (WirePort port in SimulatorScene.Ports)
+        {
+            if (port.WirePlaced && port.Wire.GetWirePort(0) == port)
+            {
+                Console.WriteLine($"Wire connected from {port.transform.position} to {port.Wire.GetWirePort(1).transform.position}");
+            }
+        }
+
+        // Back to the main menu through the back dialog.
+        Host.PressKey(KeyCode.Escape);
+        Host.Press(SimulatorScene.ConfirmBack);
 
         Object.FindObjectOfType<main>().exitapp();
         Console.WriteLine(quit ? "Exit: the application quit." : "Exit: the application did not quit.");
