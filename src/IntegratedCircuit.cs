@@ -145,10 +145,13 @@ public class IntegratedCircuit : BaseComponent
                 {
                     // the color lead pin
                     int pinIndex = i * pinPerGate + gates[i].OutputIndex + 1;
-                    // Numbers 8 to 13 are flipped onto 12 down to 7. Any other number is reported
-                    // as computed.
+                    // Numbers 7 to 13 are flipped onto 13 down to 7, the top row's pin numbers.
+                    // Any other number is reported as computed.
                     switch (pinIndex)
                     {
+                        case 7:
+                            pinIndex = 13;
+                            break;
                         case 8:
                             pinIndex = 12;
                             break;
