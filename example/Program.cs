@@ -31,6 +31,13 @@ public static class Program
             }
         }
 
+        Host.Click(SimulatorScene.BatteryPoint);
+        Console.WriteLine($"Battery pressed: simulation {(WireManager.Instance.SimulateMode ? "on" : "off")}, LED {(led.IsTurnedOn ? "lit" : "dark")}");
+        Host.DoubleClick(new Vector3(-2, -1.5f));
+        Console.WriteLine($"Wire into pin 2 removed: LED {(led.IsTurnedOn ? "lit" : "dark")}");
+        Host.Press(SimulatorScene.Submit);
+        Console.WriteLine("Submit: " + SimulatorScene.NotificationText.text);
+
         // Back to the main menu through the back dialog.
         Host.PressKey(KeyCode.Escape);
         Host.Press(SimulatorScene.ConfirmBack);
