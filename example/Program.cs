@@ -4,6 +4,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 public static class Program
 {
@@ -12,6 +13,7 @@ public static class Program
         bool quit = false;
         Application.quitting += () => quit = true;
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("Scene: " + scene.name);
+        Random.InitState(7);
         Host.Start();
 
         // To the simulator through the instructions' Skip.
@@ -41,6 +43,19 @@ public static class Program
         // Back to the main menu through the back dialog.
         Host.PressKey(KeyCode.Escape);
         Host.Press(SimulatorScene.ConfirmBack);
+
+        // The logic-gate quiz, answered to the round's end.
+        Object.FindObjectOfType<main>().quiz_lg();
+        Host.Frames(3);
+        Host.Press(QuizScenes.StartButton);
+        while (QuizScenes.QuestionDisplay.activeSelf)
+        {
+            string question = QuizScenes.Question.text;
+            string answer = QuizScenes.Answer(true);
+            Console.WriteLine($"{question} {answer}. {QuizScenes.Score.text}");
+        }
+        Console.WriteLine($"Round over. {QuizScenes.Score.text}");
+        Host.Press(QuizScenes.ReturnButton);
 
         Object.FindObjectOfType<main>().exitapp();
         Console.WriteLine(quit ? "Exit: the application quit." : "Exit: the application did not quit.");
