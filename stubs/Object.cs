@@ -105,7 +105,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             activeSelf = value;
-            if (value) Engine.Wake(this);
+            if (activeInHierarchy) Engine.Wake(this);
         }
 
         public T AddComponent<T>() where T : Component, new()

@@ -9,8 +9,8 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5;
-        public int pixelWidth { get; set; } = 800;
-        public int pixelHeight { get; set; } = 600;
+        public int pixelWidth { get; set; }
+        public int pixelHeight { get; set; }
 
         /// <summary>The first active camera tagged MainCamera.</summary>
         public static Camera main => Engine.SceneObjects().Where(go => go.activeInHierarchy && go.tag == "MainCamera")
