@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -31,9 +32,15 @@ public class QuizTests
         questiondata_lg question = data.allRoundData[0].questions.Single(asked => asked.questionText == QuizScenes.Question.text);
         Assert.Equal(question.answers.Select(answer => answer.answerText),
             QuizScenes.AnswerParent.GetComponentsInChildren<answerbutton_lg>().Select(button => button.answerText.text));
+        List<string> asked = new List<string> { question.questionText };
         QuizScenes.Answer(true);
         Assert.Equal("Score: 10", QuizScenes.Score.text);
-        while (QuizScenes.QuestionDisplay.activeSelf) QuizScenes.Answer(false);
+        while (QuizScenes.QuestionDisplay.activeSelf)
+        {
+            asked.Add(QuizScenes.Question.text);
+            QuizScenes.Answer(false);
+        }
+        Assert.Equal(data.allRoundData[0].questions.Select(round => round.questionText).TakeLast(asked.Count), asked);
         Assert.Equal("Score: 10", QuizScenes.Score.text);
         Assert.True(QuizScenes.RoundEnd.activeSelf);
 
