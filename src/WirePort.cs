@@ -47,7 +47,7 @@ public class WirePort : MonoBehaviour {
 
     public void ConnectLED(LEDLight led, bool isPositive) {
 
-        portType = WirePort_Type.LED_CONNECTED_POSITIVE;
+        portType = isPositive ? WirePort_Type.LED_CONNECTED_POSITIVE : WirePort_Type.LED_CONNECTED_NEGATIVE;
         parent.AttachLED(led);
     }
     public void DisconnectLED(LEDLight led) {
@@ -65,7 +65,7 @@ public class WirePort : MonoBehaviour {
     }
 
     public bool LEDNegative {
-        get { return portType == WirePort_Type.LED_CONNECTED_POSITIVE; }
+        get { return portType == WirePort_Type.LED_CONNECTED_NEGATIVE; }
     }
     public bool LEDPositive {
         get { return portType == WirePort_Type.LED_CONNECTED_POSITIVE; }

@@ -61,6 +61,7 @@ public class SimulatorTests
 
         LEDLight led = SimulatorScene.Place<LEDLight>(SimulatorScene.LedOption, At(4, -2.5f));
         Assert.True(led.Installed && SimulatorScene.Port(4, -2.5f).Occupied && SimulatorScene.Port(4, -3.5f).Occupied);
+        Assert.True(SimulatorScene.Port(4, -3.5f).LEDNegative && !SimulatorScene.Port(4, -2.5f).LEDNegative);
         Material model = led.GetComponentsInChildren<MeshRenderer>()[0].material;
         Assert.Equal(Color.red, model.color);
         Host.Click(led.transform.position);
