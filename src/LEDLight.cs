@@ -129,7 +129,7 @@ public class LEDLight : BaseComponent
         #endregion INSTALL_NEGATIVE
 
         #region INSTALL_POSITIVE
-        if (!positiveConnected)
+        if (!positiveConnected && negativeConnected)
         {
             // Shoot ray from wire origin towards wire's Positive end
             RaycastHit info;

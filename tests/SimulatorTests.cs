@@ -74,6 +74,10 @@ public class SimulatorTests
         Host.Release();
         Assert.True(led.Installed && SimulatorScene.Port(4, 0.5f).Occupied && SimulatorScene.Port(4, -0.5f).Occupied);
 
+        Host.Drag(At(-4, -3.5f), At(-4, -1.5f));
+        LEDLight blocked = SimulatorScene.Place<LEDLight>(SimulatorScene.LedOption, At(-4, -2.5f));
+        Assert.False(blocked.positiveConnected || SimulatorScene.Port(-4, -2.5f).Occupied);
+
         Host.Drag(chip.transform.position, SimulatorScene.TrashPoint);
         Assert.True(chip == null);
         Assert.Empty(WireManager.Instance.IntegratedCircuits);
