@@ -207,7 +207,9 @@ public class IntegratedCircuit : BaseComponent
 
                     Ray checkPortRay = new Ray(pins[k].transform.position, pins[k].transform.forward);
                     RaycastHit hit;
-                    if (Physics.Raycast(checkPortRay, out hit, 10f, 1 << LayerMask.NameToLayer(WIRE_PORT_LAYER)))
+                    // A port another component holds counts as missing, so no two components share a
+                    // hole.
+                    if (Physics.Raycast(checkPortRay, out hit, 10f, 1 << LayerMask.NameToLayer(WIRE_PORT_LAYER)) && !hit.transform.GetComponent<WirePort>().Occupied)
                     {
                         // hit something with WirePort mask
                         WirePort wp = hit.transform.GetComponent<WirePort>();

@@ -146,13 +146,19 @@ public class SimulatorTests
     }
 
     [Fact]
-    public void AChipWithAPinOverNoPortInstallsNothingAndFreesEveryPort()
+    public void AChipWithAPinOverNoFreePortInstallsNothingAndTakesNoPort()
     {
         Host.Start("Simulator");
         SimulatorScene.Port(-1, -0.5f).gameObject.SetActive(false);
         IntegratedCircuit chip = SimulatorScene.Place<IntegratedCircuit>(1, Vector3.zero);
         Assert.False(chip.Installed);
         Assert.DoesNotContain(SimulatorScene.Ports, port => port.Occupied);
+
+        Host.Start("Simulator");
+        Host.Drag(At(-1, -0.5f), At(-1, -2.5f));
+        chip = SimulatorScene.Place<IntegratedCircuit>(1, Vector3.zero);
+        Assert.False(chip.Installed);
+        Assert.Equal(2, SimulatorScene.Ports.Count(port => port.Occupied));
     }
 
     [Fact]
