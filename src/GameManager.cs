@@ -238,9 +238,9 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            // There is no touchCount check here, so this must only be reached while a touch is
-            // present, as the touch input type implies.
-            return Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled;
+            // No touch left counts as released, as when the finger was lifted while the back dialog
+            // was open.
+            return Input.touchCount == 0 || Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled;
         }
     }
 
