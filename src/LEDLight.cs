@@ -109,7 +109,7 @@ public class LEDLight : BaseComponent
                 WirePort port = info.transform.GetComponent<WirePort>();
 
                 // Connect and compensate for position
-                if (!port.WirePlaced && !port.IsBattery)
+                if (!port.Occupied && !port.IsBattery)
                 {
                     portsConnected[0] = port;
                     port.ConnectLED(this, false);
@@ -143,7 +143,7 @@ public class LEDLight : BaseComponent
 
 
                 // Connect and compensate for position
-                if (!port.WirePlaced)
+                if (!port.Occupied)
                 {
                     portsConnected[1] = port;
                     port.ConnectLED(this, true);

@@ -77,6 +77,8 @@ public class SimulatorTests
         Host.Drag(At(-4, -3.5f), At(-4, -1.5f));
         LEDLight blocked = SimulatorScene.Place<LEDLight>(SimulatorScene.LedOption, At(-4, -2.5f));
         Assert.False(blocked.positiveConnected || SimulatorScene.Port(-4, -2.5f).Occupied);
+        LEDLight onChip = SimulatorScene.Place<LEDLight>(SimulatorScene.LedOption, At(2, 1.5f));
+        Assert.True(SimulatorScene.Port(2, 0.5f).IsICConnected && !onChip.negativeConnected && !SimulatorScene.Port(2, 1.5f).Occupied);
 
         Host.Drag(chip.transform.position, SimulatorScene.TrashPoint);
         Assert.True(chip == null);
