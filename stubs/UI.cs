@@ -41,7 +41,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         [field: SerializeField] public Rect screenRect { get; set; }
-        [field: SerializeField] public bool raycastTarget { get; set; } = true;
     }
 
     public class Image : Graphic { }
@@ -58,7 +57,7 @@ namespace UnityEngine.UI
         {
             foreach (Graphic graphic in GetComponentsInChildren<Graphic>())
             {
-                if (graphic.raycastTarget && graphic.screenRect.Contains(eventData.position))
+                if (graphic.screenRect.Contains(eventData.position))
                 {
                     resultAppendList.Add(new RaycastResult { gameObject = graphic.gameObject });
                 }
