@@ -8,11 +8,11 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class backfromba : MonoBehaviour
 {
-    private int sceneIndexxxx;
+    private int sceneIndex;
     // Start is called before the first frame update
     void Start()
     {
-        sceneIndexxxx = SceneManager.GetActiveScene().buildIndex;
+        sceneIndex = SceneManager.GetActiveScene().buildIndex;
     }
 
     // Update is called once per frame

@@ -8,11 +8,11 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class backfromintro : MonoBehaviour
 {
-    private int sceneIndexx;
+    private int sceneIndex;
     // Start is called before the first frame update
     void Start()
     {
-        sceneIndexx = SceneManager.GetActiveScene().buildIndex;
+        sceneIndex = SceneManager.GetActiveScene().buildIndex;
     }
 
     // Update is called once per frame

@@ -8,14 +8,14 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class backfromlg : MonoBehaviour
 {
-    private int sceneIndexxx;
+    private int sceneIndex;
 
 
 
     // Start is called before the first frame update
     void Start()
     {
-        sceneIndexxx = SceneManager.GetActiveScene().buildIndex;
+        sceneIndex = SceneManager.GetActiveScene().buildIndex;
     }
 
     // Update is called once per frame

@@ -8,11 +8,11 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class backfromquiz : MonoBehaviour
 {
-    private int sceneIndexxxxx;
+    private int sceneIndex;
     // Start is called before the first frame update
     void Start()
     {
-        sceneIndexxxxx = SceneManager.GetActiveScene().buildIndex;
+        sceneIndex = SceneManager.GetActiveScene().buildIndex;
     }
 
     // Update is called once per frame
