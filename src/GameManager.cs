@@ -459,7 +459,7 @@ public class GameManager : MonoBehaviour
 
 
         int layerMask = 1 << LayerMask.NameToLayer("WirePort");
-        bool destory = false;
+        bool destroy = false;
         if (Physics.Raycast(ray, out info, Mathf.Infinity, layerMask))
         {
             WirePort port = info.transform.GetComponent<WirePort>();
@@ -474,16 +474,16 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                destory = true;
+                destroy = true;
             }
         }
         else
         {
-            destory = true;
+            destroy = true;
         }
 
         // destroy the wire gameObject
-        if (destory)
+        if (destroy)
         {
             Destroy(selectedWire.gameObject);
         }
