@@ -288,14 +288,12 @@ public class GameManager : MonoBehaviour
                 {
                     bool install = false;
                     bool uninstall = false;
-                    string tag = info.transform.tag;
-                    BaseComponent selected = info.transform.GetComponent<BaseComponent>();
                     // An installed LED is handled separately: a double click lifts it off, a
                     // single click recolours it when both legs are connected, otherwise it is
                     // moved without being uninstalled.
-                    if (selected.Installed && selected.tag == "LED")
+                    if (selectedComponent.Installed && selectedComponent.tag == "LED")
                     {
-                        LEDLight light = (LEDLight)selected;
+                        LEDLight light = (LEDLight)selectedComponent;
                         if (clickDelta < doubleClickDelta)
                         { // Double click to remove LED light
                             install = true;
@@ -329,7 +327,7 @@ public class GameManager : MonoBehaviour
                         currentCommands = MODES_DYNAMIC.COMPONENT_MODE;
                         placementPhase = COMPONENT_PLACEMENT_PHASE.START;
                         if (uninstall)
-                            selected.Uninstall();
+                            selectedComponent.Uninstall();
                     }
                     else
                     {
