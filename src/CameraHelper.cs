@@ -10,9 +10,9 @@ public class CameraHelper : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     private UnityEngine.Events.UnityAction onClick;
     private UnityEngine.Events.UnityAction onRelease;
 
-    public void Initialize(UnityEngine.Events.UnityAction OnCLick, UnityEngine.Events.UnityAction OnRelease)
+    public void Initialize(UnityEngine.Events.UnityAction OnClick, UnityEngine.Events.UnityAction OnRelease)
     {
-        onClick = OnCLick;
+        onClick = OnClick;
         onRelease = OnRelease;
     }
 
