@@ -59,8 +59,8 @@ public class CameraController : MonoBehaviour
     {
         // Zoom starts on with target 0, so the first frame clamps the slider and writes min_zoom
         // to the camera.
-        zoom_slider = 0;
-        zoom_target = 0;
+        zoom_slider = ZOOM_MIN_FLOAT;
+        zoom_target = ZOOM_MIN_FLOAT;
         zoom = true;
         applyZoom = false;
 
