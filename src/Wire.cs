@@ -115,10 +115,9 @@ public class Wire : MonoBehaviour
             wirePorts[1].transform.position,
         };
 
-        // Sets the line depth; SetEndPosition still moves the end meshes to Z_OFFSET.
-        float heightOffset = -0.2f;
-        newPositions[0].z = heightOffset;
-        newPositions[1].z = heightOffset;
+        // The line lies at the wire depth, where SetEndPosition also puts the end meshes.
+        newPositions[0].z = WireManager.Z_OFFSET;
+        newPositions[1].z = WireManager.Z_OFFSET;
 
         SetEndPosition(0, newPositions[0]);
         SetEndPosition(1, newPositions[1]);
