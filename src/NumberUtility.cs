@@ -27,6 +27,6 @@ public static class NumberUtility
             r = "th";
         }
 
-        return $"{value}{string.Empty}{r}";
+        return $"{value}{r}";
     }
 }
