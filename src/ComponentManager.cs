@@ -38,8 +38,8 @@ public class ComponentManager : MonoBehaviour
         if (componentsDropdownValue > 0)
         {
             // Spawns at the camera's x and y, at the spawn point's depth.
-            Vector3 pos = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, spawnPoint.transform.position.z);
-            GameObject.Instantiate(components[componentsDropdownValue - 1], pos, Quaternion.identity, spawnPoint.transform);
+            Vector3 pos = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, spawnPoint.position.z);
+            GameObject.Instantiate(components[componentsDropdownValue - 1], pos, Quaternion.identity, spawnPoint);
         }
     }
 }
