@@ -26,7 +26,7 @@ public class ResetSimulator : MonoBehaviour
 
     public void OpenDialogBox()
     {
-        dialogBox.gameObject.SetActive(true);
+        dialogBox.SetActive(true);
     }
 
     public void ResetSim()
@@ -37,6 +37,6 @@ public class ResetSimulator : MonoBehaviour
 
     public void CloseDialogBox()
     {
-        dialogBox.gameObject.SetActive(false);
+        dialogBox.SetActive(false);
     }
 }
